@@ -1,0 +1,19 @@
+using System.Windows.Controls;
+using hc_browser_Settings2.ViewModel;
+
+namespace hc_browser_Settings2.View
+{
+	/// <summary>
+	/// Interaction logic for EmbeddedSettingBrowserUc.xaml
+	/// </summary>
+	public partial class EmbeddedSettingBrowserUc
+	{
+		/// <summary>
+		/// Code-behind only loads the XAML.
+		/// </summary>
+		public EmbeddedSettingBrowserUc()
+		{
+			InitializeComponent();
+		}
+	}
+}
