@@ -29,9 +29,8 @@ namespace hc_browser_Settings2
         public Action<INavigationState> NavigationStateAction;
         public BrowserSettingsPipeCtrl()
         {
-            // The connection begins in the constructor, so DataReceived may fire before
-            // SettingsChangeAction or NavigationStateAction is assigned; an unassigned action
-            // throws when invoked.
+            // The connection begins in the constructor; its creators assign SettingsChangeAction and
+            // NavigationStateAction right after, before the UI thread can run a callback.
             _pipe = new PipeCtrl("hc_browser_settings", DataReceived);
             _pipe.BeginConnectServer();
 

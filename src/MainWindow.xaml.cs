@@ -5,7 +5,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using System.Windows.Data;
 using System.Windows.Input;
+using System.Windows.Interop;
 using brarenex.browser.Settings;
 using hc_browser_Settings2.Helper.WindowCtr;
 using hc_browser_Settings2.ViewModel;
@@ -50,7 +52,7 @@ namespace hc_browser_Settings2
 
 			InitPopUpMessageBox();
 
-			var browserSettingsPipeCtrl = new BrowserSettingsPipeCtrl();
+			var browserSettingsPipeCtrl = new BrowserSettingsPipeCtrl { BrowserName = "hc_browser" };
 			var embeddedSplitViewM = new EmbeddedSplitViewM();
 
 			// The window is its own binding source so the Save button can reach SaveCommand.
@@ -63,6 +65,10 @@ namespace hc_browser_Settings2
 
 			// Navigation state reported over the pipe is pushed into the toolbar view model.
 			browserSettingsPipeCtrl.NavigationStateAction = navigationToolBarViewM.SetProperty;
+			// The profile the browser reports becomes the selected list entry.
+			browserSettingsPipeCtrl.SettingsChangeAction = data =>
+				CollectionViewSource.GetDefaultView(_embeddedEditViewM.EmbeddedSettingViewMList)
+					.MoveCurrentTo(_embeddedEditViewM.EmbeddedSettingViewMList.FirstOrDefault(s => s.BrowserInfo.Id == data.BrowserInfo.Id));
 
 			_browserDatas = SettingsCtrl.ReadListBrowserSettingsFromFile().ToList();
 			// A separate copy, so later edits to the working list do not change the saved
@@ -100,10 +106,29 @@ namespace hc_browser_Settings2
 					embeddedViewM.EmbeddedSettingBrowserViewM.ExistCache = SettingsCtrl.ExistBrowserCache(embeddedViewM.BrowserInfo);
 				};
 
+				embeddedViewM.EmbeddedSettingBrowserViewM.SetUrlFunc = () => navigationToolBarViewM.Url;
+				embeddedViewM.EmbeddedSettingBrowserViewM.SetUrlToNavigationAction = url => browserSettingsPipeCtrl.SendNavigationCtrl(NavigationCmd.Navigate, url);
+
 				embeddedViewM.EmbeddedSettingBrowserViewM.ExistCache = SettingsCtrl.ExistBrowserCache(embeddedViewM.BrowserInfo);
 
-				embeddedViewM.LiveViewClickAction = b =>
+				embeddedViewM.LiveViewClickAction = async b =>
 				{
+					try
+					{
+						embeddedViewM.EmbeddedSettingWindowViewM.SettingWindowGridSnapShot =
+							await Helper.DockWindow.FindWindowHandleViaProcess(browserSettingsPipeCtrl.BrowserName);
+					}
+					catch (Exception e)
+					{
+						// Without a browser window there is nothing to dock; the live view still opens.
+						Logger.WriteError("LiveView", e);
+					}
+
+					embeddedViewM.IsLiveView = true;
+					var liveWindow = new LiveWindow(navigationToolBarViewM, embeddedViewM);
+					liveWindow.Show();
+					Hide();
+
 					var dockWindow = new Helper.DockWindow(embeddedViewM.EmbeddedSettingWindowViewM.SettingWindowGridSnapShot);
 					dockWindow.OnCloseOwnerAction += (_, _) =>
 					{
@@ -120,8 +145,11 @@ namespace hc_browser_Settings2
 							embeddedViewM.EmbeddedSettingBrowserViewM.BrowserSettings.Url = navigationToolBarViewM.Url;
 						}
 
+						embeddedViewM.IsLiveView = false;
 						Show();
 					};
+					dockWindow.ParentWindowHandle = new WindowInteropHelper(liveWindow).Handle;
+					dockWindow.DockOwner();
 				};
 			};
 

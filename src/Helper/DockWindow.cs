@@ -97,6 +97,20 @@ namespace hc_browser_Settings2.Helper
             // Index -8 is GWLP_HWNDPARENT; on a top-level window this sets the owner rather than
             // the parent, so the child stays a separate window kept above the owner.
             SetWindowLongPtr475(ChildWindowHandle, -8, ParentWindowHandle);
+            HwndSource.FromHwnd(ParentWindowHandle)?.AddHook(OwnerHook);
+        }
+
+        /// <summary>
+        /// Raised when the owner set by DockOwner is destroyed.
+        /// </summary>
+        public event EventHandler OnCloseOwnerAction;
+
+        private IntPtr OwnerHook(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
+        {
+            // 0x0002 is WM_DESTROY.
+            if (msg == 0x0002)
+                OnCloseOwnerAction?.Invoke(this, EventArgs.Empty);
+            return IntPtr.Zero;
         }
 
         public void UnDockOwner()
@@ -152,9 +166,8 @@ namespace hc_browser_Settings2.Helper
                     else if (process.MainWindowHandle != IntPtr.Zero)
                         return process.MainWindowHandle; 
 
-                    // The counter i is never incremented in this loop, so the timeout check never
-                    // fires; the loop ends only when a handle is found or the process exits.
                     Thread.Sleep(100);
+                    i += 1;
 
                     if (i >15)
                         throw new Exception("Window handle查找无法找到！");
@@ -179,6 +192,23 @@ namespace hc_browser_Settings2.Helper
 
 
             return null;
+        }
+
+        private static string GetExecutablePathAboveApi(int processId)
+        {
+            var processHandle = OpenProcess(ProcessAccessFlags.QueryLimitedInformation, false, processId);
+            if (processHandle == IntPtr.Zero)
+                return "";
+            try
+            {
+                var size = 1024;
+                var buffer = new StringBuilder(size);
+                return QueryFullProcessImageName(processHandle, 0, buffer, ref size) ? buffer.ToString() : "";
+            }
+            finally
+            {
+                CloseHandle(processHandle);
+            }
         }
 
         public static async Task<IntPtr> FindHandle(string className, string title, int processId, int timeout = 50)

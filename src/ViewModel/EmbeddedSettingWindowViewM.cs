@@ -11,6 +11,10 @@ namespace hc_browser_Settings2.ViewModel
         private BrowserWindow _BrowserWindow;
         public BrowserWindow BrowserWindow { get => _BrowserWindow; set => SetProperty(ref _BrowserWindow, value); }
         /// <summary>
+        /// Handle of the browser window that the live view docks to its window.
+        /// </summary>
+        public IntPtr SettingWindowGridSnapShot { get; set; }
+        /// <summary>
         /// NaN marks a size or position that was never set. Sizes fall back to the primary screen
         /// size, and positions fall back to 0.
         /// </summary>
