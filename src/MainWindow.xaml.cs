@@ -153,6 +153,10 @@ namespace hc_browser_Settings2
 				};
 			};
 
+			// The profile already current at start raises no CurrentChanged, so it takes the
+			// selection path here, once the handler above is subscribed.
+			_embeddedEditViewM.SelectionChangedHandler(null, EventArgs.Empty);
+
 			embeddedSplitViewM.EmbeddedEditView = _embeddedEditViewM;
 
 			SplitViewUc.DataContext = embeddedSplitViewM;

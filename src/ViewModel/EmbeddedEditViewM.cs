@@ -227,7 +227,7 @@ namespace hc_browser_Settings2.ViewModel
         /// The current position is clamped back onto a real item, so deleting the last entry
         /// selects the new last one. An empty list leaves nothing current.
         /// </summary>
-        private void SelectionChangedHandler(object? a, EventArgs e)
+        public void SelectionChangedHandler(object? a, EventArgs e)
         {
             if (collectionView.IsCurrentAfterLast) collectionView.MoveCurrentToLast();
             if (collectionView.IsCurrentBeforeFirst) collectionView.MoveCurrentToFirst();
