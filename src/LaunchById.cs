@@ -43,18 +43,17 @@ namespace hc_browser_Settings2
             {
                 return null;
             }
-            // Reached only when idFound is set but no argument matched and returned.
+            // Reached only when the last argument matched the dialog key but reading its profile threw.
             return dto; /* for unblocking in case there is already an instance of the browser.
                     makes the outward facing api more compact */
         }
 
         /// <summary>
-        /// Sets isIdLaunch to true before any check, so it is true even when the argument does not
-        /// match.
+        /// Sets isIdLaunch to the result, so it is true only when the argument matches.
         /// </summary>
         private static bool IsIdLaunch(string idKey, out bool isIdLaunch, string arg)
         {
-            isIdLaunch = true;
+            isIdLaunch = false;
             if (idKey.Length > arg.Length)
             {
                 return false;
@@ -62,7 +61,8 @@ namespace hc_browser_Settings2
 
             // Compares only the prefix, ignoring case. An argument "showdialog=42" matches the key
             // "showDialog".
-            return arg.Substring(0, idKey.Length).ToLower().IndexOf(idKey.ToLower(), StringComparison.Ordinal) == 0;
+            isIdLaunch = arg.Substring(0, idKey.Length).ToLower().IndexOf(idKey.ToLower(), StringComparison.Ordinal) == 0;
+            return isIdLaunch;
         }
 
         private static string ReadCommandArgsStartingAfterIdFlag(string idKey, string arg)

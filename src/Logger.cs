@@ -82,7 +82,7 @@ public class Logger
             //write to File
             try
             {
-                var sw = new StreamWriter(fileName, true);
+                using var sw = new StreamWriter(fileName, true);
                 sw.WriteLine(DateTime.Now.ToString(CultureInfo.InvariantCulture) + @": " + txt.Trim());
                 sw.Flush();
                 sw.Close();

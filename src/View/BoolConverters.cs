@@ -50,13 +50,15 @@ namespace hc_browser_Settings2.View
 
         /// <summary>
         /// Checking the box writes back the member named by the parameter, parsed into the
-        /// binding's target enum type.
+        /// binding's target enum type. Unchecking writes nothing.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             var parameterString = parameter as string;
             if (parameterString == null)
                 return DependencyProperty.UnsetValue;
+            if (!Equals(value, true))
+                return Binding.DoNothing;
 
             return Enum.Parse(targetType, parameterString);
         }

@@ -45,7 +45,8 @@ namespace hc_browser_Settings2.View
             }
             // noch nicht korrekt markierten Text ermitteln und korrekt markieren
             if (!(e.NewValue is string selectedText) || selectedText == textBox.SelectedText) return;
-            textBox.SelectedText = selectedText;
+            var index = textBox.Text.IndexOf(selectedText, System.StringComparison.Ordinal);
+            if (index >= 0) textBox.Select(index, selectedText.Length);
         }
 
         private static void TextBox_SelectionChanged(object sender, RoutedEventArgs e)

@@ -44,12 +44,12 @@ namespace hc_browser_Settings2.ViewModel
             this.EmbeddedSettingBrowserViewM = new EmbeddedSettingBrowserViewM(browserData.BrowserSettings);
             // Each sub-model's change events are relayed with the property name and sender. This
             // lets a single host callback tell which setting changed.
-            this.EmbeddedSettingBrowserViewM.BrowserSettings.PropertyChanged += (sender, a) => { SettingsPropertyChangedAction.Invoke(a.PropertyName, sender as IBrowserSettings); };
+            this.EmbeddedSettingBrowserViewM.BrowserSettings.PropertyChanged += (sender, a) => { SettingsPropertyChangedAction?.Invoke(a.PropertyName, sender as IBrowserSettings); };
             this.EmbeddedSettingWindowViewM = new EmbeddedSettingWindowViewM(browserData.BrowserWindow);
-            this.EmbeddedSettingWindowViewM.BrowserWindow.PropertyChanged += (sender, a) => { WindowPropertyChangedAction.Invoke(a.PropertyName, sender as IBrowserWindow); };
+            this.EmbeddedSettingWindowViewM.BrowserWindow.PropertyChanged += (sender, a) => { WindowPropertyChangedAction?.Invoke(a.PropertyName, sender as IBrowserWindow); };
             
             this.BrowserInfo = browserData.BrowserInfo;
-            this.BrowserInfo.PropertyChanged += (sender, a) => { BrowserInfoChangeAction.Invoke(a.PropertyName, sender as IBrowserInfo); };
+            this.BrowserInfo.PropertyChanged += (sender, a) => { BrowserInfoChangeAction?.Invoke(a.PropertyName, sender as IBrowserInfo); };
 
 
         }

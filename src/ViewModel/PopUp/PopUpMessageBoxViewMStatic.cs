@@ -114,10 +114,12 @@ namespace hc_browser_Settings2.ViewModel.PopUp
                param => true);
         }
 
+        private static Action popUpAction;
+
         /// <summary>
         /// Returns false and changes nothing while IsEnabled is false. Otherwise appends the action
-        /// to both button delegates, so each call adds another handler that runs on every later
-        /// click.
+        /// to both button delegates in place of the one the previous call appended, so a click
+        /// runs only the latest action.
         /// </summary>
         public static bool SetPopUP(Action action)
         {
@@ -126,14 +128,16 @@ namespace hc_browser_Settings2.ViewModel.PopUp
                 return false;
             }
 
-            // The default close-on-click handler stays first in the chain, so the pop-up hides
-            // before the appended action runs.
-            BtnLeftAction += action;
+            BtnLeftAction -= popUpAction;
+            BtnRightAction -= popUpAction;
             // After the appended action runs, IsEnabled drops to false, so SetPopUP refuses again
             // until something re-enables it.
-            BtnLeftAction += () => IsEnabled = false;
-            BtnRightAction += action;
-            BtnRightAction += () => IsEnabled = false;
+            popUpAction = action;
+            popUpAction += () => IsEnabled = false;
+            // The default close-on-click handler stays first in the chain, so the pop-up hides
+            // before the appended action runs.
+            BtnLeftAction += popUpAction;
+            BtnRightAction += popUpAction;
             IsVisible = true;
             return true;
         }
