@@ -49,33 +49,28 @@ namespace hc_browser_Settings2
                 // thread.
                 var state = packet.ConvertData<NavigationState>();
                 UiSync(() => { NavigationStateAction(state); });
-                var rezPacket = CreateDataPacket(IpcCmd.Ok,
+                return CreateDataPacket(IpcCmd.Ok,
                     DataType.Json, IpcCmd.OnNavigationState);
-                return rezPacket;
             }
 
             if (packet.DataInfo.IndexOf(IpcCmd.OnSettingsChange, 0, StringComparison.OrdinalIgnoreCase) == 0)
             {
-                b<string> settingsName = new(@"");
-                settingsName = packet.ConvertData(settingsName);
+                var settingsName = packet.ConvertData<NameData<string>>();
                 // The packet carries only a settings name; the full settings are loaded from file
                 // here, before switching threads.
                 var settings = SettingsCtrl.ReadBrowserSettingsFromFile(settingsName.Name);
                 UiSync(() => { SettingsChangeAction(settings); });
-                var rezPacket = CreateDataPacket(IpcCmd.Ok,
+                return CreateDataPacket(IpcCmd.Ok,
                     DataType.Json, IpcCmd.OnSettingsChange);
-                return rezPacket;
             }
 
             if (packet.DataInfo.IndexOf(IpcCmd.UpdateSettingsPropose, 0, StringComparison.OrdinalIgnoreCase) == 0)
             {
-                b<string> settingsName = new(@"");
-                settingsName = packet.ConvertData(settingsName);
+                var settingsName = packet.ConvertData<NameData<string>>();
                 var settings = SettingsCtrl.ReadBrowserSettingsFromFile(settingsName.Name);
                 UiSync(() => { SettingsChangeAction(settings); });
-                var rezPacket = CreateDataPacket(IpcCmd.Ok,
+                return CreateDataPacket(IpcCmd.Ok,
                     DataType.Json, IpcCmd.UpdateSettingsPropose);
-                return rezPacket;
             }
 
 
@@ -85,12 +80,10 @@ namespace hc_browser_Settings2
         }
 
 
-        public void SendNavigationCtrl(NavigationCmd arg1, string arg2)
+        public void SendNavigationCtrl(NavigationCmd cmd, string value)
         {
-            var dd = new c<NavigationCmd, string>(arg1, arg2);
-
             // Serialised as a plain object so the two-value wrapper goes out as JSON.
-            var nc = CreateDataPacket<object>(dd, DataType.Json, IpcCmd.NavigationCmd, Security.None);
+            var nc = CreateDataPacket<object>(new NameValueData<NavigationCmd, string>(cmd, value), DataType.Json, IpcCmd.NavigationCmd, Security.None);
 
             // Writes are fire-and-forget: nothing here waits for the browser's reply.
             _pipe.IO.WriteBytes(new Packet(_browserName, PacketType.Send, Category.Command, nc));
@@ -98,7 +91,7 @@ namespace hc_browser_Settings2
 
         public void SendCtrl(string cmd)
         {
-            var nc = CreateDataPacket<object>(new b<string>(cmd),
+            var nc = CreateDataPacket<object>(new NameData<string>(cmd),
                 DataType.Json, IpcCmd.CountryCmd, Security.None);
 
             _pipe.IO.WriteBytes(new Packet(_browserName, PacketType.Send, Category.Command, nc));
@@ -112,7 +105,7 @@ namespace hc_browser_Settings2
 
         public void SwitchSettings(string settingsName)
         {
-            var nSetting = CreateDataPacket(new b<string>(settingsName),
+            var nSetting = CreateDataPacket(new NameData<string>(settingsName),
                 DataType.Json, IpcCmd.SwitchSettings, Security.None);
 
             _pipe.IO.WriteBytes(new Packet(_browserName, PacketType.Send, Category.Command, nSetting));

@@ -58,7 +58,7 @@ namespace hc_browser_Settings2.Tests
         {
             _connection.Ctrl.SendNavigationCtrl(NavigationCmd.Navigate, "https://example.org/");
 
-            var sent = Sent(IpcCmd.NavigationCmd).ConvertData<Packet.c<NavigationCmd, string>>();
+            var sent = Sent(IpcCmd.NavigationCmd).ConvertData<Packet.NameValueData<NavigationCmd, string>>();
             Assert.Equal((NavigationCmd.Navigate, "https://example.org/"), (sent.Name, sent.Value));
         }
 
@@ -67,7 +67,7 @@ namespace hc_browser_Settings2.Tests
         {
             _connection.Ctrl.SendCtrl("ClearBrowserCache");
 
-            Assert.Equal("ClearBrowserCache", Sent(IpcCmd.CountryCmd).ConvertData<Packet.b<string>>().Name);
+            Assert.Equal("ClearBrowserCache", Sent(IpcCmd.CountryCmd).ConvertData<Packet.NameData<string>>().Name);
         }
 
         [Fact]
@@ -75,7 +75,7 @@ namespace hc_browser_Settings2.Tests
         {
             _connection.Ctrl.SwitchSettings("Work");
 
-            Assert.Equal("Work", Sent(IpcCmd.SwitchSettings).ConvertData<Packet.b<string>>().Name);
+            Assert.Equal("Work", Sent(IpcCmd.SwitchSettings).ConvertData<Packet.NameData<string>>().Name);
         }
 
         [Fact]

@@ -67,14 +67,6 @@ namespace hc_browser_Settings2.IO.PipeClient
             return JsonSerializer.Deserialize<T>(Data, JsonOptions);
         }
 
-        /// <summary>
-        /// The argument only names the type to read.
-        /// </summary>
-        public T ConvertData<T>(T template)
-        {
-            return ConvertData<T>();
-        }
-
         public static IPacketData CreateDataPacket<T>(T data, DataType dataType, string dataInfo, Security security = Security.None)
         {
             return new PacketData(JsonSerializer.Serialize(data, JsonOptions), dataType, dataInfo, security);
@@ -104,9 +96,9 @@ namespace hc_browser_Settings2.IO.PipeClient
 
         private record PacketData(string Data, DataType DataType, string DataInfo, Security Security) : IPacketData;
 
-        public class b<T>
+        public class NameData<T>
         {
-            public b(T name)
+            public NameData(T name)
             {
                 Name = name;
             }
@@ -114,9 +106,9 @@ namespace hc_browser_Settings2.IO.PipeClient
             public T Name { get; set; }
         }
 
-        public class c<T1, T2>
+        public class NameValueData<T1, T2>
         {
-            public c(T1 name, T2 value)
+            public NameValueData(T1 name, T2 value)
             {
                 Name = name;
                 Value = value;
