@@ -13,12 +13,12 @@ namespace hc_browser_Settings2.Helper
     public partial class DockWindow
     {
         [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "SetParent")]
-        private static extern IntPtr SetParent2(
+        private static extern IntPtr SetParent(
           IntPtr hWndChild,
           IntPtr hWndNewParent);
 
         [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "SetWindowLongPtrW")]
-        private static extern IntPtr SetWindowLongPtr475(
+        private static extern IntPtr SetWindowLongPtr(
           IntPtr hWnd,
           int nIndex,
           IntPtr dwNewLong);
@@ -82,21 +82,21 @@ namespace hc_browser_Settings2.Helper
         {
             // SetParent returns the previous parent, which is kept so UnDockParent can restore it;
             // calling DockParent twice overwrites it with ParentWindowHandle itself.
-            oldParentHandle = SetParent2(ChildWindowHandle, ParentWindowHandle);
+            oldParentHandle = SetParent(ChildWindowHandle, ParentWindowHandle);
         }
 
         public void UnDockParent()
         {
             // If DockParent was never called, oldParentHandle is zero and the window goes back to
             // being top-level.
-            SetParent2(ChildWindowHandle, oldParentHandle);
+            SetParent(ChildWindowHandle, oldParentHandle);
         }
 
         public void DockOwner()
         {
             // Index -8 is GWLP_HWNDPARENT; on a top-level window this sets the owner rather than
             // the parent, so the child stays a separate window kept above the owner.
-            SetWindowLongPtr475(ChildWindowHandle, -8, ParentWindowHandle);
+            SetWindowLongPtr(ChildWindowHandle, -8, ParentWindowHandle);
             HwndSource.FromHwnd(ParentWindowHandle)?.AddHook(OwnerHook);
         }
 
@@ -117,7 +117,7 @@ namespace hc_browser_Settings2.Helper
         {
             // Writing zero clears the owner, turning the window back into an unowned top-level
             // window.
-            SetWindowLongPtr475(ChildWindowHandle, -8, IntPtr.Zero);
+            SetWindowLongPtr(ChildWindowHandle, -8, IntPtr.Zero);
         }
 
         public static async Task<IntPtr> FindWindowHandleViaPath(string path)
