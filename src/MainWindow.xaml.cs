@@ -115,7 +115,7 @@ namespace hc_browser_Settings2
 				{
 					try
 					{
-						embeddedViewM.EmbeddedSettingWindowViewM.SettingWindowGridSnapShot =
+						embeddedViewM.EmbeddedSettingWindowViewM.BrowserWindowHandle =
 							await Helper.DockWindow.FindWindowHandleViaProcess(browserSettingsPipeCtrl.BrowserName);
 					}
 					catch (Exception e)
@@ -129,7 +129,7 @@ namespace hc_browser_Settings2
 					liveWindow.Show();
 					Hide();
 
-					var dockWindow = new Helper.DockWindow(embeddedViewM.EmbeddedSettingWindowViewM.SettingWindowGridSnapShot);
+					var dockWindow = new Helper.DockWindow(embeddedViewM.EmbeddedSettingWindowViewM.BrowserWindowHandle);
 					dockWindow.OnCloseOwnerAction += (_, _) =>
 					{
 						// When the docked preview's owner closes, the browser is shut and the

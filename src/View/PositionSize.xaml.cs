@@ -11,10 +11,9 @@ namespace hc_browser_Settings2.View
     public partial class PositionSize
     {
         /// <summary>
-        /// The field is named MyStateProperty but registered as "IsValue". XAML bindings use the
-        /// registered name.
+        /// Registered as "IsValue", the name that XAML bindings use.
         /// </summary>
-        public static readonly DependencyProperty MyStateProperty =
+        public static readonly DependencyProperty IsValueProperty =
             DependencyProperty.Register("IsValue", typeof(double), typeof(PositionSize),
                 new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
@@ -25,7 +24,7 @@ namespace hc_browser_Settings2.View
         /// </summary>
         double _maxValue = 500.0;
         private double _minValue = -10.0;
-        private double _reallyValue = 1;
+        private double _currentStepValue = 1;
         private double _stepValue = 1;
         int _ticksCount;
         private Action _tickTimerAction;
@@ -44,8 +43,8 @@ namespace hc_browser_Settings2.View
 
         public double IsValue
         {
-            get { return (double)GetValue(MyStateProperty); }
-            set { SetValue(MyStateProperty, value); }
+            get { return (double)GetValue(IsValueProperty); }
+            set { SetValue(IsValueProperty, value); }
         }
 
         public double MaxValue
@@ -80,14 +79,14 @@ namespace hc_browser_Settings2.View
             _timer.Interval = TimeSpan.FromMilliseconds(50);
             _timer.Start();
             // Every press starts again at the configured step and from the initial delay.
-            _ticksCount = 0; _reallyValue = _stepValue;
+            _ticksCount = 0; _currentStepValue = _stepValue;
             _tickTimerAction = () =>
             {
                 // The value is clamped to the maximum. A value already above the maximum is pulled
                 // back down to it.
                 if (IsValue <= _maxValue)
                 {
-                    IsValue += _reallyValue;
+                    IsValue += _currentStepValue;
                     if (IsValue > _maxValue) IsValue = _maxValue;
                 }
                 else
@@ -101,12 +100,12 @@ namespace hc_browser_Settings2.View
         {
             _timer.Interval = TimeSpan.FromMilliseconds(50);
             _timer.Start();
-            _ticksCount = 0; _reallyValue = _stepValue;
+            _ticksCount = 0; _currentStepValue = _stepValue;
             _tickTimerAction = () =>
             {
                 if (IsValue > _minValue)
                 {
-                    IsValue -= _reallyValue;
+                    IsValue -= _currentStepValue;
                     if (IsValue < _minValue) IsValue = _minValue;
                 }
                 else
@@ -137,14 +136,14 @@ namespace hc_browser_Settings2.View
 
             // The step doubles at ticks 20, 25, 35 and 45. With a step of 1 it becomes 2, 4, 8 and
             // then 16. Rounding to two decimals keeps fractional steps such as 0.1 from drifting.
-            if (_ticksCount == 20) _reallyValue = Math.Round(_reallyValue * 2, 2);
+            if (_ticksCount == 20) _currentStepValue = Math.Round(_currentStepValue * 2, 2);
 
-            if (_ticksCount == 25) _reallyValue = Math.Round(_reallyValue * 2, 2);
+            if (_ticksCount == 25) _currentStepValue = Math.Round(_currentStepValue * 2, 2);
 
 
-            if (_ticksCount == 35) _reallyValue = Math.Round(_reallyValue * 2, 2);
+            if (_ticksCount == 35) _currentStepValue = Math.Round(_currentStepValue * 2, 2);
 
-            if (_ticksCount == 45) _reallyValue = Math.Round(_reallyValue * 2, 2);
+            if (_ticksCount == 45) _currentStepValue = Math.Round(_currentStepValue * 2, 2);
         }
     }
 }

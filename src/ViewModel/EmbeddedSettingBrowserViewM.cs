@@ -77,11 +77,11 @@ namespace hc_browser_Settings2.ViewModel
 
 
 
-        private bool javascriptValue;
+        private bool javascriptExist;
         public bool JavascriptExist
         {
-            get => javascriptValue;
-            set { SetProperty(ref javascriptValue, value); }
+            get => javascriptExist;
+            set { SetProperty(ref javascriptExist, value); }
         }
 
         private bool javascriptPopupVisible;

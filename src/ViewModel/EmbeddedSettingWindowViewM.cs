@@ -13,7 +13,7 @@ namespace hc_browser_Settings2.ViewModel
         /// <summary>
         /// Handle of the browser window that the live view docks to its window.
         /// </summary>
-        public IntPtr SettingWindowGridSnapShot { get; set; }
+        public IntPtr BrowserWindowHandle { get; set; }
         /// <summary>
         /// NaN marks a size or position that was never set. Sizes fall back to the primary screen
         /// size, and positions fall back to 0.

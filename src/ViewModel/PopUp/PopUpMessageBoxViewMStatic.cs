@@ -11,13 +11,13 @@ namespace hc_browser_Settings2.ViewModel.PopUp
    /// </summary>
    public class PopUpMessageBoxViewMStatic
     {
-        private static bool visibility;
+        private static bool isEnabled;
         public static bool IsEnabled
         {
-            get => visibility;
+            get => isEnabled;
             set
             {
-                SetProperty(ref visibility, value);
+                SetProperty(ref isEnabled, value);
             } 
         }
 
