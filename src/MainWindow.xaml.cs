@@ -41,7 +41,7 @@ namespace hc_browser_Settings2
 
 			// Only constructed for its effect on the window; maximizing is turned off and a double
 			// click centers it.
-			var windowResize = new WindowResizeAndMaximized(this)
+			new WindowResizeAndMaximized(this)
 													{
 														EnableMaximized = false,
 														EnableDoubleClickToCenter = true

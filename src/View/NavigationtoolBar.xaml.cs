@@ -27,7 +27,7 @@ namespace hc_browser_Settings2.View
 
         private void TextBox_LostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
-            TextBoxBorder.BorderBrush = (Brush)Brushes.LightGray;
+            TextBoxBorder.BorderBrush = Brushes.LightGray;
         }
     }
 }

@@ -38,7 +38,7 @@ namespace hc_browser_Settings2.View
             InitializeComponent();
 
             _timer = new DispatcherTimer();
-            _timer.Tick += new EventHandler(Timer_Tick);
+            _timer.Tick += Timer_Tick;
         }
 
         public double IsValue

@@ -63,9 +63,9 @@ namespace hc_browser_Settings2.ViewModel
         /// </summary>
         public ICommand CancelCommand { get { return new RelayCommand(a => {NavigationCmdAction?.Invoke(NavigationCmd.Cancel, ""); this.CanCancel = false; }); } }
 
-        public ICommand UrlTexBoxEnterCommand { get { return new RelayCommand(new Action<object>(UrlTexBoxEnter)); } }
+        public ICommand UrlTexBoxEnterCommand { get { return new RelayCommand(UrlTexBoxEnter); } }
 
-        public ICommand AddFavoriteCommand { get { return new RelayCommand(new Action<object>(AddFavorite)); } }
+        public ICommand AddFavoriteCommand { get { return new RelayCommand(AddFavorite); } }
 
         public void ChangeSsl(string sslStr) {
             // The path is relative to the application, so "secure" becomes Image\secure.png.
